@@ -35,8 +35,8 @@ namespace NetResUtil
 				BuildTable();
 			}
 
-			// A new delegate is subscribed on every call without removing the previous one, and
-			// Remove only detaches the latest.
+			// The previous delegate is detached first, so only one stays subscribed for Remove.
+			Remove();
 			handler = new ResolveEventHandler(Handler);
 			AppDomain.CurrentDomain.AssemblyResolve += handler;
 		}
