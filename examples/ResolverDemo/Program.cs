@@ -16,15 +16,19 @@ namespace ResolverDemo
 				return 2;
 			}
 
-			// Assembly.LoadFile, which the resolver calls, takes absolute paths only.
 			string[] folders = new string[args.Length - 1];
-			for (int i = 0; i != folders.Length; ++i)
-				folders[i] = Path.GetFullPath(args[i]);
+			Array.Copy(args, folders, folders.Length);
 			AssemblyResolver.Install(folders);
 			try
 			{
 				Console.WriteLine("loaded from " + Assembly.Load(args[args.Length - 1]).Location);
 				return 0;
+			}
+			catch (FileNotFoundException e)
+			{
+				// Names the folders do not hold are left to the runtime, which does not find them.
+				Console.WriteLine("not found: " + e.FileName);
+				return 1;
 			}
 			catch (Exception e)
 			{

@@ -77,6 +77,11 @@ namespace FenleNia
 				// edit, so its coordinates share the edit's coordinate space.
 				Parent.Controls.Add(label_);
 			}
+			else if (label_.Parent != null)
+			{
+				// The edit was removed or disposed, so its label leaves the old parent too.
+				label_.Parent.Controls.Remove(label_);
+			}
 
 			UpdateLabelPosition();
 		}

@@ -24,9 +24,9 @@ namespace NetResUtil
 		/// </remarks>
 		public static void Install(string[] searchList_)
 		{
-			// Sorts the caller's array in place; the sorted order is also the order directories
-			// are scanned in BuildTable.
-			Array.Sort(searchList_);
+			// Keeps a copy in the caller's order, which is also the order directories are scanned
+			// in BuildTable.
+			searchList_ = (string[])searchList_.Clone();
 
 			// If the searchList is unchanged, don't bother rebuilding the hashtable.
 			if (AssemblyResolver.searchList == null || !ArrayHelpers.IsEqualByElems(AssemblyResolver.searchList, searchList_))
@@ -68,11 +68,13 @@ namespace NetResUtil
 				{
 					/* swallow the exception and throw an AssemblyNotResolvedException instead */
 				}
+
+				// Thrown for a file in the table that fails to load.
+				throw new AssemblyNotResolvedException(args.Name);
 			}
 
-			// Thrown both for unknown names and for load failures, so the caller cannot tell the
-			// two apart.
-			throw new AssemblyNotResolvedException(args.Name);
+			// Names not in the table are left to the runtime's own probing.
+			return null;
 		}
 
 		private static void BuildTable()
@@ -89,8 +91,9 @@ namespace NetResUtil
 						{
 							AssemblyName assemblyName = AssemblyName.GetAssemblyName(filePath);
 							// Hashtable.Add throws on a duplicate full name; the catch below skips
-							// it, so the first file found, in sorted folder order, wins.
-							table.Add(assemblyName.FullName, filePath);
+							// it, so the first file found, in search list order, wins. Assembly.LoadFile
+							// takes absolute paths only.
+							table.Add(assemblyName.FullName, Path.GetFullPath(filePath));
 						}
 						catch (Exception)
 						{

@@ -71,5 +71,21 @@ namespace Tests
 				Assert.Equal(new Point(410, label.Top), label.Location);
 			}
 		}
+
+		[Fact]
+		public void LabelLeavesWithEdit()
+		{
+			using (Form form = new Form())
+			{
+				LabeledEdit edit = new LabeledEdit();
+				form.Controls.Add(edit);
+				form.Controls.Remove(edit);
+				Assert.Empty(form.Controls);
+				form.Controls.Add(edit);
+				Assert.Equal(2, form.Controls.Count);
+				edit.Dispose();
+				Assert.Empty(form.Controls);
+			}
+		}
 	}
 }

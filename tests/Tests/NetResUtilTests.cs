@@ -10,10 +10,12 @@ namespace Tests
 	public class AssemblyResolverTests : IDisposable
 	{
 		string root_ = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+		string cwd_ = Environment.CurrentDirectory;
 
 		public void Dispose()
 		{
 			AssemblyResolver.Remove();
+			Environment.CurrentDirectory = cwd_;
 			Directory.Delete(root_, true);
 		}
 
@@ -28,36 +30,45 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LoadsByFullNameFromFirstSortedFolder()
+		public void LoadsByFullNameFromFirstListedRelativeFolder()
 		{
 			string name = "R" + Guid.NewGuid().ToString("N");
-			string second = WriteAssembly("b", name);
-			string first = WriteAssembly("a", name);
-			AssemblyResolver.Install(new string[] { second, Path.Combine(root_, "none"), first });
+			string first = WriteAssembly("b", name);
+			WriteAssembly("a", name);
+			Environment.CurrentDirectory = root_;
+			AssemblyResolver.Install(new string[] { "b", "none", "a" });
 
 			Assembly loaded = Assembly.Load(name + ", Version=0.0.0.0, Culture=neutral, PublicKeyToken=null");
 			Assert.Equal(Path.Combine(first, name + ".dll"), loaded.Location);
 		}
 
 		[Fact]
-		public void UnknownNameThrowsWithThatName()
+		public void ThrowsOnlyForAFileThatFailsToLoad()
 		{
-			AssemblyResolver.Install(new string[] { root_ });
+			string name = "R" + Guid.NewGuid().ToString("N");
+			string dir = WriteAssembly("a", name);
+			AssemblyResolver.Install(new string[] { dir });
 
 			Exception e = Record.Exception(() => Assembly.Load("Unknown.Lib, Version=1.0.0.0"));
-			Assert.Equal("Unknown.Lib, Version=1.0.0.0", AssemblyNotResolvedException.Search(e).AssemblyName);
+			Assert.IsType<FileNotFoundException>(e);
+			Assert.Null(AssemblyNotResolvedException.Search(e));
+
+			File.Delete(Path.Combine(dir, name + ".dll"));
+			name += ", Version=0.0.0.0, Culture=neutral, PublicKeyToken=null";
+			e = Record.Exception(() => Assembly.Load(name));
+			Assert.Equal(name, AssemblyNotResolvedException.Search(e).AssemblyName);
 		}
 
 		[Fact]
 		public void RemoveAfterTwoInstallsDetaches()
 		{
-			AssemblyResolver.Install(new string[] { root_ });
-			AssemblyResolver.Install(new string[] { root_ });
+			string name = "R" + Guid.NewGuid().ToString("N");
+			string dir = WriteAssembly("a", name);
+			AssemblyResolver.Install(new string[] { dir });
+			AssemblyResolver.Install(new string[] { dir });
 			AssemblyResolver.Remove();
 
-			Exception e = Record.Exception(() => Assembly.Load("Unknown.Lib, Version=1.0.0.0"));
-			Assert.NotNull(e);
-			Assert.Null(AssemblyNotResolvedException.Search(e));
+			Assert.Throws<FileNotFoundException>(() => Assembly.Load(name + ", Version=0.0.0.0, Culture=neutral, PublicKeyToken=null"));
 		}
 	}
 
